@@ -52,11 +52,11 @@ public static class Commands {
 		return GameObject.Find(path) ?? throw new ArgumentException("no active object at " + path);
 	}
 
-	// An NGUI button: refused while its collider or every UICamera is off; the message goes to the
-	// first object from the button upwards that has a receiver.
+	// An NGUI button: refused while it is hidden, its collider is off or every UICamera is off; the
+	// message goes to the first object from the button upwards that has a receiver.
 	static void Click(string path, string message, string arg) {
-		GameObject go = Find(path);
-		if (go.GetComponent<Collider>()?.enabled == false || !Engine.objects.Any(o => o.activeInHierarchy && o.GetComponent<UICamera>()?.enabled == true)) {
+		GameObject go = GameObject.Find(path);
+		if (go == null || go.GetComponent<Collider>()?.enabled == false || !Engine.objects.Any(o => o.activeInHierarchy && o.GetComponent<UICamera>()?.enabled == true)) {
 			Console.WriteLine("click refused: " + path + " can't be pressed now");
 			return;
 		}

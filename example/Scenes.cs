@@ -52,8 +52,7 @@ public static class Scenes {
 			"musicOffL", Make("MusicOff", m), "endSuoBack", Make("EndlessLockBack", m), "endSuo", Make("EndlessLock", m),
 			"endLessL", endless, "endLessL2", endlessCn, "unlockEndTw", info, "unlockInfo", info.gameObject);
 		Languages();
-		Make("loadLogoEn");
-		Make("loadLogoCn");
+		Logos();
 	}
 
 	static void Loading() {
@@ -80,12 +79,13 @@ public static class Scenes {
 				Add<UILabel>("LCount", actived);
 				Transform rate = Add<LevelRate>("rate", actived).transform;
 				for (int r = 0; r < 4; r++) {
-					Make("r" + r, rate);
+					Make("r" + r, rate).SetActive(false);
 				}
 				Add<UISprite>("Lockedm", Make("Locked", button.transform).transform);
 			}
 		}
 		Set(Add<LevelDots>("LevelDots"), "onS", Make("Marker"));
+		Logos();
 	}
 
 	static void Level(int n) {
@@ -105,6 +105,7 @@ public static class Scenes {
 			"bRStatus", Panel("BottomStatus", m, true), "paBack", back, "maskOff", Engine.Prefab("MaskOff"),
 			"gameUICa", Add<UICamera>("UICamera", m));
 		Add<UILabel>("goldL1");
+		Logos();
 		RocketB rocket = Add<RocketB>("Rocket");
 		rocket.rCount = 1;
 		rocket.gameObject.layer = 10;
@@ -132,6 +133,11 @@ public static class Scenes {
 	static void Languages() {
 		Make("TextCn").tag = "cn";
 		Make("TextEn").tag = "en";
+	}
+
+	static void Logos() {
+		Make("loadLogoEn");
+		Make("loadLogoCn");
 	}
 
 	static GameObject Make(string name, Transform parent = null) {
