@@ -124,11 +124,14 @@ public static class Commands {
 					yield return "played " + animator.plays;
 					break;
 			}
-			if (c is UIWidget widget && (widget.color.r != 1 || widget.color.g != 1 || widget.color.b != 1)) {
-				yield return $"colour ({widget.color.r}, {widget.color.g}, {widget.color.b})";
-			}
-			if (c is UIWidget w && w.alpha != 1) {
-				yield return "alpha " + w.alpha;
+			if (c is UIWidget widget) {
+				Color colour = widget.color;
+				if (colour.r != 1 || colour.g != 1 || colour.b != 1) {
+					yield return $"colour ({colour.r}, {colour.g}, {colour.b})";
+				}
+				if (colour.a != 1) {
+					yield return "alpha " + colour.a;
+				}
 			}
 		}
 		if (go.transform.localPosition.magnitude != 0) {
