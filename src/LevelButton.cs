@@ -22,7 +22,7 @@ public class LevelButton : MonoBehaviour {
 		LB.GetComponent<BoxCollider>().size=new Vector3(135, 115, 1);
 		LCT.localPosition=new Vector3(0,30,-1);	
 		// Shows the number within its stage of 15: level 15 shows 15, level 16 shows 01.
-		int tempLc=(Lc%15);
+		int tempLc=Lc%15;
 		if (tempLc==0)
 		{
 			tempLc=15;

@@ -311,15 +311,12 @@ public class MainMenu : MonoBehaviour {
 	
 	public static void AddGold(int g)
 	{
-		int temp=DataBinding.GetInt("gold");
-		temp+=g;
-		DataBinding.SetInt("gold",temp);
+		DataBinding.SetInt("gold",DataBinding.GetInt("gold")+g);
 	}
 	
 	public static int GetCurGold()
 	{
-		int gold=0;
-		gold=DataBinding.GetInt("gold");
+		int gold=DataBinding.GetInt("gold");
 		// The balance is local gold plus the offer-wall points not yet spent (total minus
 		// consumed).
 		int curundone=DataBinding.GetInt("dmtotal")-DataBinding.GetInt("dmconsumed");
@@ -337,16 +334,14 @@ public class MainMenu : MonoBehaviour {
 		{
 			if (g>DataBinding.GetInt("gold"))
 			{
-				int temp1=DataBinding.GetInt("gold");
+				int gold=DataBinding.GetInt("gold");
 				DataBinding.SetInt("gold",0);
-				DMOffer.ConsumPointsWithNum(g-temp1);
-				int temp2=DataBinding.GetInt("dmconsumed");
-				DataBinding.SetInt("dmconsumed",temp2+g-temp1);
+				DMOffer.ConsumPointsWithNum(g-gold);
+				DataBinding.SetInt("dmconsumed",DataBinding.GetInt("dmconsumed")+g-gold);
 			}
 			else
 			{
-				int temp=DataBinding.GetInt("gold");
-				DataBinding.SetInt("gold",temp-g);
+				DataBinding.SetInt("gold",DataBinding.GetInt("gold")-g);
 			}
 		}
 	}
@@ -539,8 +534,7 @@ public class MainMenu : MonoBehaviour {
 		if (PlayGameServices.isSignedIn())
 		{
 			// The score submitted is the star total, and only when the player is signed in.
-			int tempScore=GetXingNum();
-			PlayGameServices.submitScore("YOUR_LEADERBOARD_ID",tempScore);
+			PlayGameServices.submitScore("YOUR_LEADERBOARD_ID",GetXingNum());
 			Debug.Log("Score Submitted");
 		}
 	}

@@ -116,16 +116,11 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	public static int GetCurGold() {
-		int gold = 0;
-		gold = DataBinding.GetInt("gold");
-
-		return gold;
+		return DataBinding.GetInt("gold");
 	}
 
 	public static void SpendGold(int g) {
-		int gold = 0;
-		gold = DataBinding.GetInt("gold");
-		DataBinding.SetInt("gold", gold - g);
+		DataBinding.SetInt("gold", DataBinding.GetInt("gold") - g);
 
 	}
 

@@ -14,7 +14,7 @@ public class RocketB : MonoBehaviour {
 	void Start () {
 		// A curHat value of 6 grants one extra use.
 		if (DataBinding.GetInt("curHat") == 6) {
-			this.rCount++;
+			rCount++;
 		}
 		SetCount(rCount);
 	}

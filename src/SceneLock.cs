@@ -29,7 +29,7 @@ public class SceneLock : MonoBehaviour {
 			unlockStarL.text=unlockStarNum.ToString();
 			// Progress toward the star threshold, for example 15 of 30 gives 0.5; it is not
 			// clamped, so it can pass 1.
-			suoSlider.sliderValue=(float)curStarNum/(float)unlockStarNum;
+			suoSlider.sliderValue=(float)curStarNum/unlockStarNum;
 		}
 	}
 	
