@@ -178,7 +178,8 @@ public class GameTests : IDisposable {
 		Run("wait 1.5");
 		Has(Show(), "MainMenu/Title, played 1");
 		Run("wait 9");
-		Has(Show(), "MainMenu/Title, played 2");
+		// 4 to 9 s apart: the second play falls at 6 to 11 s, and a third can come at 10 s.
+		Assert.Matches("MainMenu/Title, played [23]\n", Show());
 	}
 
 	[Fact]
