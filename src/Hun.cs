@@ -11,9 +11,9 @@ public class Hun : MonoBehaviour {
 	/// <summary>
 	/// Must be called, usually through SendMessage, before Update runs with a target.
 	/// </summary>
-	void SetTar(Transform ta)
+	void SetTar(Transform target)
 	{
-		targetT=ta;
+		targetT=target;
 	}
 	
 	// Update is called once per frame

@@ -28,10 +28,10 @@ public class Ini : MonoBehaviour {
 	void Start () {
 		// Scales the intro art with the aspect ratio: 1.5 gives 0.8, and 16:9 (about 1.78) gives
 		// about 0.95.
-		float aS=(float)Screen.width/Screen.height;
-		float sS=0.8f*aS/1.5f;
+		float aspect=(float)Screen.width/Screen.height;
+		float scale=0.8f*aspect/1.5f;
 		
-		manhuaT.localScale=new Vector3(sS, sS, 1);
+		manhuaT.localScale=new Vector3(scale, scale, 1);
 		
 		// Loads "Start" additively, so the main menu lives under this intro until Des runs.
 		StartCoroutine(loadScene());

@@ -10,14 +10,14 @@ public class LevelButton : MonoBehaviour {
 	private GameObject rate;
 	
 	private int Lr;
-	private GameObject main;
+	private GameObject scenes;
 	private UISprite lockS;
 	private bool isActived;
 	private GameObject LB;
 	// Use this for initialization
 	void Start () {
 		 
-		main=GameObject.Find("Scenes");
+		scenes=GameObject.Find("Scenes");
 		LB.transform.localScale=new Vector3(2,2,1);
 		LB.GetComponent<BoxCollider>().size=new Vector3(135, 115, 1);
 		LCT.localPosition=new Vector3(0,30,-1);	
@@ -79,6 +79,6 @@ public class LevelButton : MonoBehaviour {
 	/// </summary>
 	void LoadLevel () {
 		Globe.loadName="Level"+Lc;
-		main.SendMessage("LoadLevel");	
+		scenes.SendMessage("LoadLevel");	
 	}
 }

@@ -501,31 +501,31 @@ public class MainMenu : MonoBehaviour {
 		}
 	}
 	
-	void DMTotalPoint(string sg)
+	void DMTotalPoint(string points)
 	{
 		// int.Parse throws on a string that is not a number.
-		int temp=int.Parse(sg);
-		DataBinding.SetInt("dmtotal",temp);
-		Debug.Log("dmtotal points="+temp);
+		int total=int.Parse(points);
+		DataBinding.SetInt("dmtotal",total);
+		Debug.Log("dmtotal points="+total);
 	}
 	
-	void DMConsumedPoint(string sg)
+	void DMConsumedPoint(string points)
 	{
-		int temp=int.Parse(sg);
+		int consumed=int.Parse(points);
 		// Takes the larger consumed count; if the local count is higher, the difference is also
 		// consumed on the offer side.
-		if (DataBinding.GetInt("dmconsumed")<temp)
+		if (DataBinding.GetInt("dmconsumed")<consumed)
 		{
-			DataBinding.SetInt("dmconsumed",temp);
+			DataBinding.SetInt("dmconsumed",consumed);
 		}
 		else
 		{
-			if (DataBinding.GetInt("dmconsumed")>temp)
+			if (DataBinding.GetInt("dmconsumed")>consumed)
 			{
-				DMOffer.ConsumPointsWithNum(DataBinding.GetInt("dmconsumed")-temp);
+				DMOffer.ConsumPointsWithNum(DataBinding.GetInt("dmconsumed")-consumed);
 			}
 		}
-		Debug.Log("dmconsumed points="+temp);
+		Debug.Log("dmconsumed points="+consumed);
 
 	}
 	
